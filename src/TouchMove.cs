@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TouchMove : MonoBehaviour
+{
+    public GameObject @object;
+
+    public virtual void Update()
+    {
+        Touch[] touches = Input.touches;
+        
+        for (int i = 0; i < touches.Length; ++i)
+        {
+            // A touch that hits any collider within 100 units moves the object under it.
+            Ray ray = Camera.main.ScreenPointToRay(touches[i].position);
+            RaycastHit hit;
+            if (Physics.Raycast(ray, out hit, 100))
+                if (touches[i].phase == TouchPhase.Began || touches[i].phase == TouchPhase.Moved)
+                {
+                    // The camera's own position in its local space is the origin, so the depth
+                    // passed is -0.5.
+                    Vector3 cameraPoint = Camera.main.transform.InverseTransformPoint(Camera.main.transform.position);
+                    @object.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(touches[i].position.x, touches[i].position.y, cameraPoint.z - 0.5f));
+                }
+        }
+    }
+    
+    public virtual void Main()
+    {
+    }
+}
