@@ -133,6 +133,8 @@ public class MainMenuNew : MonoBehaviour
     
     public virtual void  showGUI (){
 	    GUI.DrawTexture (backgroundScreenPos1, backgroundScreen1);
+		// While the quit popup is open, the controls beneath it take no clicks.
+		GUI.enabled = !Isdialog;
 		if (GUI.Button (playPos, string.Empty, playStyle)) {
 			Application.LoadLevel("LevelsMenu");
 		}
@@ -160,6 +162,7 @@ public class MainMenuNew : MonoBehaviour
 		}
 		// Drawn after the menu buttons so the confirmation appears over them.
 		if (Isdialog) {
+			GUI.enabled = true;
 			// GroupRect starts at 0,0 and spans the whole screen, so coordinates inside the group
 			// equal screen coordinates.
 			GUI.BeginGroup (GroupRect);

@@ -18,9 +18,8 @@ public class TouchMove : MonoBehaviour
             if (Physics.Raycast(ray, out hit, 100))
                 if (touches[i].phase == TouchPhase.Began || touches[i].phase == TouchPhase.Moved)
                 {
-                    // The camera's own position in its local space is the origin, so the depth
-                    // passed is -0.5.
-                    Vector3 cameraPoint = Camera.main.transform.InverseTransformPoint(Camera.main.transform.position);
+                    // The object goes half a unit in front of the point that the touch hit.
+                    Vector3 cameraPoint = Camera.main.transform.InverseTransformPoint(hit.point);
                     @object.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(touches[i].position.x, touches[i].position.y, cameraPoint.z - 0.5f));
                 }
         }

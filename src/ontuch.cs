@@ -13,8 +13,8 @@ public class ontuch : MonoBehaviour
         
         for (int i = 0; i < touches.Length; ++i)
         {
-            // Needs a Camera on this object; grab and release follow touch 0's phase.
-            Ray ray = GetComponent<Camera>().ScreenPointToRay(touches[i].position);
+            // Needs a Camera on this object; grab, drag and release follow touch 0.
+            Ray ray = GetComponent<Camera>().ScreenPointToRay(touches[0].position);
 			// HOLD 
             if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
             {
@@ -31,7 +31,7 @@ public class ontuch : MonoBehaviour
                 }
             }
 			//RELEASE                 
-            else if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
+            else if (Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled))
                 @object = null;
             if (@object)
                 @object.position = new Vector3(ray.origin.x + offSet.x, @object.position.y, ray.origin.z + offSet.z);

@@ -31,6 +31,7 @@ namespace UnityEngine
     public static class GUI
     {
         public static readonly List<string> drawn = new List<string>();
+        public static bool enabled = true;
         static readonly Stack<Vector2> groups = new Stack<Vector2>();
 
         static Vector2 offset => groups.Count > 0 ? groups.Peek() : default;
@@ -44,7 +45,7 @@ namespace UnityEngine
         static bool Clicked(Rect rect)
         {
             float x = Input.mousePosition.x - offset.x - rect.x, y = Screen.height - Input.mousePosition.y - offset.y - rect.y;
-            return Input.mouseButtonDown && x >= 0 && x < rect.width && y >= 0 && y < rect.height;
+            return enabled && Input.mouseButtonDown && x >= 0 && x < rect.width && y >= 0 && y < rect.height;
         }
     }
 
@@ -222,6 +223,7 @@ namespace UnityEngine
                 {
                     nearest = enter;
                     hitInfo.transform = collider.transform;
+                    hitInfo.point = ray.origin + ray.direction * enter;
                 }
             }
             return hitInfo.transform;

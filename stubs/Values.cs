@@ -145,11 +145,12 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
+        public Vector3 point;
     }
 
     public enum KeyCode { Escape }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {

@@ -4,11 +4,11 @@ using static Scene;
 public class TouchTests
 {
     [Fact]
-    public void TouchOverTheBoxMovesTheMarkerToItsWorldPoint()
+    public void TouchOverTheBoxMovesTheMarkerJustInFrontOfTheTouchedPoint()
     {
         Load("Touch");
         Assert.Equal("0,0,0", Value(Step("touch Began 100 100"), "marker"));
-        Assert.Equal("0.2083,10.5,0.2083", Value(Step("touch Began 410 250"), "marker"));
+        Assert.Equal("0.2083,1.5,0.2083", Value(Step("touch Began 410 250"), "marker"));
     }
 
     [Fact]
