@@ -39,7 +39,7 @@ public class Player : MonoBehaviour
         centerOfMass.y = -0.8f;
         GetComponent<Rigidbody>().centerOfMass = centerOfMass;
         // The cast truncates: a 49.7-unit collider gives a trackWidth of 49.
-        trackWidth = ((int)TrackBottomCollider.GetComponent<Collider>().bounds.size.z);
+        trackWidth = (int)TrackBottomCollider.GetComponent<Collider>().bounds.size.z;
         
         // Pieces 2 to 5 sit end to end at 1 to 4 trackWidths.
         Vector3 position = track2.transform.position;
@@ -73,16 +73,12 @@ public class Player : MonoBehaviour
             GetComponent<AudioSource>().pitch = 2;
         // Leans the body on z toward twice the negated back-wheel steer angle, easing at 5 per
         // second.
-        float h = Mathf.LerpAngle(transform.rotation.eulerAngles.z, -BackWheel.steerAngle * 2, 5 * Time.deltaTime);
-        Quaternion n = transform.rotation;
-        Vector3 o = n.eulerAngles;
-        float t;
-        
-        o.z = t = h;
-        Vector3 u;
-        n.eulerAngles = u = o;
-        Quaternion v;
-        transform.rotation = v = n;
+        float leanAngle = Mathf.LerpAngle(transform.rotation.eulerAngles.z, -BackWheel.steerAngle * 2, 5 * Time.deltaTime);
+        Quaternion rotation = transform.rotation;
+        Vector3 angles = rotation.eulerAngles;
+        angles.z = leanAngle;
+        rotation.eulerAngles = angles;
+        transform.rotation = rotation;
         // A higher ratio gives less torque: 380 over ratio 2 at full throttle is 190.
         BackWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * Input.GetAxis("Vertical");
         FrontWheel.steerAngle = SteerAngle * Input.GetAxis("Horizontal");
@@ -104,33 +100,33 @@ public class Player : MonoBehaviour
     
     public virtual void ShiftGears()
     {
-        int h;
+        int gear;
         
         // Upshift takes the first gear in array order whose wheel rpm times ratio is under
         // MaxEngineRPM; if none is, the gear stays.
         if (!(EngineRPM < MaxEngineRPM))
         {
-            h = CurrentGear;
-            for (int n = 0; n < GearRatio.Length; n++)
-				if (!(BackWheel.rpm * GearRatio[n] >= MaxEngineRPM))
+            gear = CurrentGear;
+            for (int i = 0; i < GearRatio.Length; i++)
+				if (!(BackWheel.rpm * GearRatio[i] >= MaxEngineRPM))
                 {
-					h = n;
+					gear = i;
 					break;
 				}
-            CurrentGear = h;
+            CurrentGear = gear;
         }
         // Downshift scans from the last gear back and takes the first whose product exceeds
         // MinEngineRPM.
         if (!(EngineRPM > MinEngineRPM))
         {
-            h = CurrentGear;
-            for (int o = GearRatio.Length - 1; o >= 0; --o)
-				if (!(BackWheel.rpm * GearRatio[o] <= MinEngineRPM))
+            gear = CurrentGear;
+            for (int i = GearRatio.Length - 1; i >= 0; --i)
+				if (!(BackWheel.rpm * GearRatio[i] <= MinEngineRPM))
                 {
-					h = o;
+					gear = i;
 					break;
 				}
-            CurrentGear = h;
+            CurrentGear = gear;
         }
     }
     
