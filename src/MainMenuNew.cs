@@ -33,9 +33,9 @@ public class MainMenuNew : MonoBehaviour
     public Texture2D Sound_OFF_Tex;
     public GUIStyle soundButton;
     /// <summary>
-    /// True means sound plays; showGUI unpauses the listener and stores "true" while it is set.
+    /// While it is set, showGUI unpauses the listener and stores "true".
     /// </summary>
-    private bool Sound_off = true;
+    private bool soundOn = true;
     public Rect backgroundScreenPos1;
     public Rect backgroundScreenPos;
     public Rect backgroundScreenPos3;
@@ -58,9 +58,9 @@ public class MainMenuNew : MonoBehaviour
     public virtual void  Awake (){
         // A missing key counts as "true", so the first launch starts with sound on.
         if (PlayerPrefs.GetString("SOUND","true") == "true")
-		Sound_off = true;
+		soundOn = true;
 		else
-		Sound_off = false;
+		soundOn = false;
     }
     
     public virtual void  Start (){
@@ -145,8 +145,8 @@ public class MainMenuNew : MonoBehaviour
 		}
 		// This runs on every OnGUI event, so the listener pause state and the saved SOUND value
 		// always follow the toggle.
-		Sound_off = GUI.Toggle(SoundRect, Sound_off, string.Empty, soundButton);
-		if(Sound_off)
+		soundOn = GUI.Toggle(SoundRect, soundOn, string.Empty, soundButton);
+		if(soundOn)
 		{
 			soundButton.normal.background = sound_ON_Tex;
 			AudioListener.pause = false;
@@ -190,15 +190,15 @@ public class MainMenuNew : MonoBehaviour
     /// GetHeight(210) gives 420.
     /// </summary>
     public virtual int  GetHeight ( float value ){
-        float h = value * 100 / 480;
-        return UnityBuiltins.parseInt (Screen.height * h / 100);
+        float percent = value * 100 / 480;
+        return UnityBuiltins.parseInt (Screen.height * percent / 100);
     }
     /// <summary>
     /// Scales an x value from the 800-wide design grid: at 1600 pixels wide, GetWidth(30) gives 60.
     /// </summary>
     public virtual int  GetWidth ( float value ){
-        float h = value * 100 / 800;
-        return UnityBuiltins.parseInt (Screen.width * h / 100);
+        float percent = value * 100 / 800;
+        return UnityBuiltins.parseInt (Screen.width * percent / 100);
     }
     public virtual void  dialog (){
 		print("dialog");
