@@ -27,7 +27,6 @@ public class MenuControl : MonoBehaviour
         else
         {
             Application.LoadLevel(1);
-            return;
         }
     }
 
